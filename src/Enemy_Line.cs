@@ -35,8 +35,8 @@ public class Enemy_Line : BaseEnemy {
 
 	void Start () {
 		// The level manager is looked up only for item carriers, so _levelManager stays null when
-		// _TypeItem is NONE and must not be used on that path.
-		if(_TypeItem != ITEM.NONE){
+		// _TypeItem is IDLE and must not be used on that path.
+		if(_TypeItem != ITEM.IDLE){
 			_levelManager = GameObject.FindObjectOfType<LevelManager>();
 		}
 		
@@ -109,7 +109,7 @@ public class Enemy_Line : BaseEnemy {
 						GameObject _pool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType("EffectBullet", true);
 						_pool.transform.position = other.transform.position;
 
-						if (_TypeItem != ITEM.NONE)
+						if (_TypeItem != ITEM.IDLE)
 						{
 							switch (_TypeItem)
 							{
@@ -204,7 +204,7 @@ public class Enemy_Line : BaseEnemy {
 					{
 						GameObject _pool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType("EffectBullet", true);
 						_pool.transform.position = other.transform.position;
-						if (_TypeItem != ITEM.NONE)
+						if (_TypeItem != ITEM.IDLE)
 						{
 							switch (_TypeItem)
 							{

@@ -83,10 +83,9 @@ public class LevelManager : MonoBehaviour
                     // Waves 10, 20, 30 and 40 are mini-boss waves.
                     if (currentIndex == 10 || currentIndex == 20 || currentIndex == 30 || currentIndex == 40)
                     {
-                        // The int Range excludes the upper bound, so the last name in the list is
-                        // never chosen here; a list with one entry gives Range(0, 0), which
-                        // returns 0.
-                        int index = Random.Range(0, _List_Bossmini.Count - 1);
+                        // The int Range excludes the upper bound, so Count lets every name be
+                        // chosen.
+                        int index = Random.Range(0, _List_Bossmini.Count);
                         string _data = _List_Bossmini[index];
 
                         GameObject _objPool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType(_data, true);
@@ -98,7 +97,7 @@ public class LevelManager : MonoBehaviour
                     }
                     else
                     {
-                        int index = Random.Range(0, _List_AllLevel.Count - 1);
+                        int index = Random.Range(0, _List_AllLevel.Count);
                         string _data = _List_AllLevel[index];
 
                         GameObject _objPool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType(_data, true);
@@ -168,7 +167,7 @@ public class LevelManager : MonoBehaviour
             {
                 if (UserInfo.SUMMER == 1 || UserInfo.SUMMER == 2)
                 {
-                    int _index = Random.Range(0, _List_Ship.Count - 1);
+                    int _index = Random.Range(0, _List_Ship.Count);
                     GameObject _pool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType(_List_Ship[_index], true);
                     if(_pool != null)
                     {
@@ -178,7 +177,7 @@ public class LevelManager : MonoBehaviour
                 }
                 else if (UserInfo.SUMMER == 4 || UserInfo.SUMMER == 3)
                 {
-                    int _index = Random.Range(0, _List_Stress.Count - 1);
+                    int _index = Random.Range(0, _List_Stress.Count);
                     GameObject _pool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType(_List_Stress[_index], true);
                     if(_pool != null)
                     {

@@ -92,9 +92,9 @@ public class PlayerControll : UbhMonoBehaviour
 		if (SoundManager.getInstance() != null && SoundManager.getInstance().isSound() == 0)
 		{
 			SoundManager.getInstance().PlaySound(6);
-			// Firing only starts after this 10 second delay, and only when sound is enabled.
-			StartCoroutine(CheckPlayer(10f));
 		}
+		// Firing only starts after this 10 second delay.
+		StartCoroutine(CheckPlayer(10f));
 		if(_BooldProgress != null)
 		{
 			_BooldProgress.Value = 100;
