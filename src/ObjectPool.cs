@@ -9,11 +9,9 @@ public class ObjectPool : SingletonBehaviour<ObjectPool>
 {
     public GameObject[] objectPrefabs;
     /// <summary>
-    /// Clones made at start for the prefab at the same index; prefabs past its end get
-    /// defaultBufferAmount.
+    /// Clones made at start for the prefab at the same index.
     /// </summary>
     public int[] amountToBuffer;
-    public int defaultBufferAmount = 3;
 
     List<GameObject>[] pooledObjects;
 
@@ -23,8 +21,7 @@ public class ObjectPool : SingletonBehaviour<ObjectPool>
         for (int i = 0; i < objectPrefabs.Length; i++)
         {
             pooledObjects[i] = new List<GameObject>();
-            int amount = (amountToBuffer != null && i < amountToBuffer.Length) ? amountToBuffer[i] : defaultBufferAmount;
-            for (int n = 0; n < amount; n++)
+            for (int n = 0; n < amountToBuffer[i]; n++)
             {
                 GameObject obj = Instantiate(objectPrefabs[i]);
                 obj.name = objectPrefabs[i].name;
@@ -47,7 +44,6 @@ public class ObjectPool : SingletonBehaviour<ObjectPool>
                 {
                     GameObject pooledObject = pooledObjects[i][0];
                     pooledObjects[i].RemoveAt(0);
-                    pooledObject.transform.parent = null;
                     pooledObject.SetActive(true);
                     return pooledObject;
                 }
