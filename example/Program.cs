@@ -43,7 +43,7 @@ public static class Program
                     scene.Level.DangerEnemy();
                 }
             }
-            if (frame % 150 == 0 || scene.Level._ProgressLevel.Value >= 100 || ManagerGame._state == ManagerGame.STATE.GAMEOVER)
+            if (frame == 1 || frame % 150 == 0 || scene.Level._ProgressLevel.Value >= 100 || ManagerGame._state == ManagerGame.STATE.GAMEOVER)
                 Report(scene, frame, "");
             if (scene.Level._ProgressLevel.Value >= 100 || ManagerGame._state == ManagerGame.STATE.GAMEOVER)
                 break;
