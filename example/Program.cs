@@ -27,8 +27,8 @@ public static class Program
             }
             if (ManagerGame._state == ManagerGame.STATE.PLAYING)
             {
-                GameObject enemy = GameObject.FindGameObjectsWithTag("Enemy").Concat(GameObject.FindGameObjectsWithTag("Boss")).FirstOrDefault();
-                if (enemy != null && frame % 5 == 0)
+                GameObject enemy = frame % 5 == 0 ? GameObject.FindGameObjectsWithTag("Enemy").Concat(GameObject.FindGameObjectsWithTag("Boss")).FirstOrDefault() : null;
+                if (enemy != null)
                     Deliver(enemy, bullet);
                 if (frame % 75 == 0)
                     Deliver(ship, enemyBullet);
