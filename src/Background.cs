@@ -42,9 +42,9 @@ public class Background : MonoBehaviour
         print("other: "+other.gameObject.name);
         if( other.tag == "Player")
         {
-            // The new y is taken from the x coordinate plus 19.5.
-            _Background.transform.position = new Vector3(_Background.transform.position.x ,_Background.transform.position.x+19.5f,_Background.transform.position.z);
-            _ForgetBackground.transform.position = new Vector3(_Background.transform.position.x ,_ForgetBackground.transform.position.x+19.5f,_Background.transform.position.z);
+            // Both backgrounds move up by 19.5.
+            _Background.transform.position = new Vector3(_Background.transform.position.x ,_Background.transform.position.y+19.5f,_Background.transform.position.z);
+            _ForgetBackground.transform.position = new Vector3(_Background.transform.position.x ,_ForgetBackground.transform.position.y+19.5f,_Background.transform.position.z);
         }
     }
 	#endregion Methods

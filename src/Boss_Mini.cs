@@ -181,7 +181,7 @@ public class Boss_Mini : BaseEnemy
 
                             UserInfo.score += 10;
                             gameObject.SetActive(false);
-                            // A bullet kill also hides the root object, not just this one.
+                            // A kill also hides the root object, not just this one.
                             _RootBoss.SetActive(false);
                         }
                     }
@@ -282,6 +282,7 @@ public class Boss_Mini : BaseEnemy
 
                             UserInfo.score += 10;
                             gameObject.SetActive(false);
+                            _RootBoss.SetActive(false);
                         }
                     }
                 }

@@ -62,9 +62,9 @@ public class Enemy_Line : BaseEnemy {
 	}
 
 	private void OnEnable() {
-		// Health grows by 80 * level / 35 on every enable, so a pooled enemy re-enabled several
-		// times keeps stacking health: at level 35 each enable adds 80.
-		Blood += (int)(80 * (UserInfo.level/35f));
+		// Every enable resets health to 100 plus 80 * level / 35, so a pooled enemy comes back
+		// whole: at level 35 it has 180.
+		Blood = 100 + (int)(80 * (UserInfo.level/35f));
 		
 		UpdateGunWithLevel();
 	}

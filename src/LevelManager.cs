@@ -106,12 +106,12 @@ public class LevelManager : MonoBehaviour
                             _objPool.transform.parent = gameObject.transform;
                         }
                         
-                        if(_data == "Boss_Way1_mini" || _data == "Boss_Way2_mini" || _data == "Boss1" || _data =="Boss2")
+                        if(_objPool != null && (_data == "Boss_Way1_mini" || _data == "Boss_Way2_mini" || _data == "Boss1" || _data =="Boss2"))
                         {
                             print("value: " + _data);
                             _DangerBoss.Add(_objPool);
                         }
-                        else
+                        else if(_objPool != null)
                         {
                             _DangerEnemy.Add(_objPool);
                         }
@@ -129,8 +129,11 @@ public class LevelManager : MonoBehaviour
                         GameObject _objPool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType(_data, true);
 
                         print("Bosss: " + _data);
-                        _DangerBoss.Add(_objPool);
-                        _objPool.transform.parent = gameObject.transform;
+                        if(_objPool != null)
+                        {
+                            _DangerBoss.Add(_objPool);
+                            _objPool.transform.parent = gameObject.transform;
+                        }
                     }else{
                         int _index = (int)(1);
                         string _data = _List_Boss[_index];
@@ -138,8 +141,11 @@ public class LevelManager : MonoBehaviour
                         GameObject _objPool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType(_data, true);
 
                         print("Bosss: " + _data);
-                        _DangerBoss.Add(_objPool);
-                        _objPool.transform.parent = gameObject.transform;
+                        if(_objPool != null)
+                        {
+                            _DangerBoss.Add(_objPool);
+                            _objPool.transform.parent = gameObject.transform;
+                        }
                     }
                     
                 }
@@ -172,8 +178,8 @@ public class LevelManager : MonoBehaviour
                     if(_pool != null)
                     {
                         _pool.transform.parent = gameObject.transform;
+                        _DangerEnemy.Add(_pool);
                     }
-                    _DangerEnemy.Add(_pool);
                 }
                 else if (UserInfo.SUMMER == 4 || UserInfo.SUMMER == 3)
                 {
@@ -182,8 +188,8 @@ public class LevelManager : MonoBehaviour
                     if(_pool != null)
                     {
                         _pool.transform.parent = gameObject.transform;
+                        _DangerEnemy.Add(_pool);
                     }
-                    _DangerEnemy.Add(_pool);
                 }
             }
 
@@ -252,7 +258,7 @@ public class LevelManager : MonoBehaviour
                     {
                         myLevel.LevelConfig _level = new myLevel.LevelConfig();
                         _level.level = (int)jsonTypes[i].Obj.GetNumber("level");
-                        _level.timer = float.Parse(jsonTypes[i].Obj.GetString("timer").ToString().Trim());
+                        _level.timer = float.Parse(jsonTypes[i].Obj.GetString("timer").ToString().Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         _listLevel.Add(_level);
                     }
                     return _listLevel;

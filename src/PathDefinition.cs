@@ -6,8 +6,8 @@ public class PathDefinition : MonoBehaviour
 {
     public Transform[] _point;
     /// <summary>
-    /// Endless ping-pong over the points. Three points give 0,1,2,1,0,1,… A null or empty array
-    /// yields nothing.
+    /// Endless ping-pong over the points. Three points give 0,1,2,1,0,1,…; one point repeats. A
+    /// null or empty array yields nothing.
     /// </summary>
     public IEnumerator<Transform> GetPathEnumerator()
     {
@@ -27,7 +27,7 @@ public class PathDefinition : MonoBehaviour
             else if (index >= _point.Length - 1)
                 direction = -1;
 
-            index = index + direction;
+            index = (index + direction) % _point.Length;
 
         }
     }

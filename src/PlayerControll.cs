@@ -250,6 +250,7 @@ public class PlayerControll : UbhMonoBehaviour
                     _shotRootLine.SetActive(false);
 					// The laser replaces the line shot.
 					_numLaser = 1;
+					StartCoroutine(SoundFire(0.15f));
                 }
                 break;
             case Item.ITEM_TYPE.LINE:

@@ -72,9 +72,11 @@ public class EnemyTests : GameTest
         Assert.Equal(6 - 1 * Frame, children[0].transform.position.y, 4);
         Assert.False(children[0].GetComponent<UbhShotCtrl>().enabled);
         Assert.True(children[1].GetComponent<UbhShotCtrl>().enabled);
-        Assert.Equal(11, Shoot(children[1].GetComponent<Enemy_Line>(), 20));
+        Assert.Equal(10, Shoot(children[1].GetComponent<Enemy_Line>(), 20));
         Assert.Equal(5010, UserInfo.score);
         Assert.Equal(new[] { Item.ITEM_TYPE.PLAN }, Drops());
+        children[1].SetActive(true);
+        Assert.Equal(10, Shoot(children[1].GetComponent<Enemy_Line>(), 20));
     }
 
     [Fact]
@@ -116,7 +118,7 @@ public class EnemyTests : GameTest
         Assert.Equal(4.0f, boss._ubhLinearShot[0]._BetweenDelay, 4);
         boss.setBoold(1195);
         Assert.Equal(1, Shoot(boss, 5, "OnTriggerStay2D"));
-        Assert.True(wave.activeSelf);
+        Assert.False(wave.activeSelf);
         Assert.Equal(4, Drops().Length);
     }
 }

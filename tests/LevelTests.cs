@@ -30,6 +30,14 @@ public class LevelTests : GameTest
         Assert.Contains(names, n => n.StartsWith("Boss_Way"));
         Assert.DoesNotContain("Boss1", names);
         Assert.DoesNotContain("Ship1", names);
+
+        Engine.Reset();
+        Build();
+        Engine.Step(Frame);
+        for (int i = 0; i < 6; i++)
+            Wave("Boss2");
+        Assert.DoesNotContain("Boss2", Spawned(80));
+        Assert.Equal(100f, scene.Level._ProgressLevel.Value);
     }
 
     [Fact]
@@ -49,6 +57,9 @@ public class LevelTests : GameTest
     public void DangerButtonShowsAtHundredAndTheBombClearsTheWaves()
     {
         Build();
+        Engine.Step(Frame);
+        for (int i = 0; i < 6; i++)
+            Wave("Stress1");
         Run(20);
         PlayerControll._danger = 100;
         Run(Frame);

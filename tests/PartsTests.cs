@@ -60,6 +60,10 @@ public class PartsTests : GameTest
         Assert.Equal(new[] { "0", "1", "2", "1", "0", "1" }, order);
         path.OnDrawGizmos();
         Assert.Equal(2, Gizmos.lines.Count);
+        path._point = new[] { path._point[0] };
+        points = path.GetPathEnumerator();
+        for (int i = 0; i < 3; i++)
+            Assert.True(points.MoveNext() && points.Current == path._point[0]);
     }
 
     [Fact]
@@ -149,8 +153,8 @@ public class PartsTests : GameTest
         Assert.Equal(-1f - Frame, scene.Backgrounds[0].transform.position.y, 3);
         Assert.Equal(18.5f - Frame, scene.Backgrounds[1].transform.position.y, 3);
         Touch(scene.Backgrounds[0], Contact<Shield>("Player"));
-        Assert.Equal(19.5f, scene.Backgrounds[0].transform.position.y);
-        Assert.Equal(19.5f, scene.Backgrounds[1].transform.position.y);
+        Assert.Equal(18.5f - Frame, scene.Backgrounds[0].transform.position.y, 3);
+        Assert.Equal(38f - Frame, scene.Backgrounds[1].transform.position.y, 3);
     }
 
     [Fact]
