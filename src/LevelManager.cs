@@ -104,16 +104,16 @@ public class LevelManager : MonoBehaviour
                         if(_objPool!= null)
                         {
                             _objPool.transform.parent = gameObject.transform;
-                        }
                         
-                        if(_objPool != null && (_data == "Boss_Way1_mini" || _data == "Boss_Way2_mini" || _data == "Boss1" || _data =="Boss2"))
-                        {
-                            print("value: " + _data);
-                            _DangerBoss.Add(_objPool);
-                        }
-                        else if(_objPool != null)
-                        {
-                            _DangerEnemy.Add(_objPool);
+                            if(_data == "Boss_Way1_mini" || _data == "Boss_Way2_mini" || _data == "Boss1" || _data =="Boss2")
+                            {
+                                print("value: " + _data);
+                                _DangerBoss.Add(_objPool);
+                            }
+                            else
+                            {
+                                _DangerEnemy.Add(_objPool);
+                            }
                         }
                     }
                 }
