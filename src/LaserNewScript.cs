@@ -32,12 +32,12 @@ public class LaserNewScript : MonoBehaviour {
 		_renderMidle = _midle.GetComponent<SpriteRenderer>();
 		_renderEnd = _end.GetComponent<SpriteRenderer> ();
 		_renderStart = _start.GetComponent<SpriteRenderer> ();
-		// update_larse is used 1-based; it must be at least 1 or index -1 throws. Levels at or
+		// update_laser is used 1-based; it must be at least 1 or index -1 throws. Levels at or
 		// past the array length use the last sprite.
-		if (UserInfo.update_larse < _SpStart.Length) {
-			_renderStart.sprite = _SpStart[UserInfo.update_larse-1];
-			_renderMidle.sprite = _SpMidle[UserInfo.update_larse-1];
-			_renderEnd.sprite = _SpEnd[UserInfo.update_larse-1];
+		if (UserInfo.update_laser < _SpStart.Length) {
+			_renderStart.sprite = _SpStart[UserInfo.update_laser-1];
+			_renderMidle.sprite = _SpMidle[UserInfo.update_laser-1];
+			_renderEnd.sprite = _SpEnd[UserInfo.update_laser-1];
 		} else {
 			_renderStart.sprite = _SpStart[_SpStart.Length-1];
 			_renderMidle.sprite = _SpMidle[_SpStart.Length-1];

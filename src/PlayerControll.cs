@@ -71,8 +71,8 @@ public class PlayerControll : UbhMonoBehaviour
 	void Start ()
 	{
 		_AudioShoot = GetComponent<AudioSource>();
-		// Integer math: udpate_lifes 1 gives 50 + 50/5 = 60 health.
-		_Blood = 50 + 50 * UserInfo.udpate_lifes/5;
+		// Integer math: update_lifes 1 gives 50 + 50/5 = 60 health.
+		_Blood = 50 + 50 * UserInfo.update_lifes/5;
 		_BloodMax = _Blood;
 		// Spawn point below the screen at y -12; the ship flies up to y -3 before play starts.
 		_star = new Vector3(this.transform.position.x,-12,this.transform.position.z);
@@ -235,8 +235,8 @@ public class PlayerControll : UbhMonoBehaviour
 			break;
         case Item.ITEM_TYPE.SHIELD:
 			_Effect[0].SetActive(true);
-			// Integer math: update_Sheild 1 gives 12 + 12/10 = 13 seconds.
-			float timer = 12+12*UserInfo.update_Sheild/10;
+			// Integer math: update_Shield 1 gives 12 + 12/10 = 13 seconds.
+			float timer = 12+12*UserInfo.update_Shield/10;
 			StartCoroutine(TimerShowShield(0,timer));
                 break;
             case Item.ITEM_TYPE.MANGET:
@@ -418,7 +418,7 @@ public class PlayerControll : UbhMonoBehaviour
 	/// </summary>
 	public void resetPlayer()
 	{
-		_Blood = 50 + 50 * UserInfo.udpate_lifes/5;
+		_Blood = 50 + 50 * UserInfo.update_lifes/5;
 		_danger = 0;
 		_BooldProgress.Value =100;
 		ManagerGame._state = ManagerGame.STATE.RESET;

@@ -12,16 +12,16 @@ public class UserInfo {
                 public static int score = 5000;
   		public static int update_rocket = 1;
 		public  static int update_bullet =1;
-		public static int update_manget = 1;
+		public static int update_magnet = 1;
         /// <summary>
-        /// Upgrade levels start at 1; LaserNewScript indexes sprites with update_larse - 1, so it
+        /// Upgrade levels start at 1; LaserNewScript indexes sprites with update_laser - 1, so it
         /// must stay at least 1.
         /// </summary>
-        public static int update_larse = 1;
+        public static int update_laser = 1;
         public static int update_plan = 1;
-		public static int udpate_lifes = 1;
+		public static int update_lifes = 1;
 		public static int update_DangerPlayer =1;
-		public static int update_Sheild = 1;
+		public static int update_Shield = 1;
 		public static int SUMMER = 4;
         public static bool isLogin = false;
     public static bool installFacebook = false;

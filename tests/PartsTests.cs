@@ -132,14 +132,14 @@ public class PartsTests : GameTest
     [Fact]
     public void LaserSpritesAndDamageFollowTheUpgrade()
     {
-        UserInfo.update_larse = 2;
+        UserInfo.update_laser = 2;
         Quiet();
         scene.Player._shootLarse.SetActive(true);
         Run(Frame);
         Assert.Equal("Sprite1", scene.Laser._midle.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(14f, scene.Laser.GetComponent<DamageLaser>()._damager);
 
-        UserInfo.update_larse = 3;
+        UserInfo.update_laser = 3;
         GameObject second = Object.Instantiate(scene.Player._shootLarse);
         Run(Frame);
         Assert.Equal("Sprite2", second.GetComponent<LaserNewScript>()._end.GetComponent<SpriteRenderer>().sprite.name);
