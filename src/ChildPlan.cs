@@ -13,8 +13,7 @@ public class ChildPlan : MonoBehaviour {
     public UbhNwayShot _ubhNwayShot;
 	
 	void Start () {
-		// Integer division: with update_plan 1, 1/10 is 0 so health stays 50; it only grows once
-		// update_plan reaches 10.
+		// Float math: update_plan 1 gives 50 + 50/10 = 55 health.
 		_Blood = _Blood+ _Blood*UserInfo.update_plan/10;	
 	}
 	
