@@ -108,10 +108,10 @@ public class Boss_Mini : BaseEnemy
                 {
                     _Animator.SetInteger("Status", 1);
 
-                    BulletPlayer dame = other.gameObject.GetComponent<BulletPlayer>();
-                    if (dame != null)
+                    BulletPlayer bullet = other.gameObject.GetComponent<BulletPlayer>();
+                    if (bullet != null)
                     {
-                        Blood -= dame.getDamage();
+                        Blood -= bullet.getDamage();
                         // Death happens only below zero; a boss left at exactly 0 survives.
                         if (Blood < 0)
                         {
@@ -147,8 +147,8 @@ public class Boss_Mini : BaseEnemy
                                         break;
                                     case ITEM.LARES:
                                       
-                                        GameObject lares = Instantiate(_levelManager.SearchItem(1));
-                                        lares.transform.position = other.transform.position;
+                                        GameObject laser = Instantiate(_levelManager.SearchItem(1));
+                                        laser.transform.position = other.transform.position;
 
                                         break;
                                     case ITEM.MANGET:
@@ -159,8 +159,8 @@ public class Boss_Mini : BaseEnemy
                                         break;
                                     case ITEM.ROCKET:
 
-                                        GameObject rookets = Instantiate(_levelManager.SearchItem(6));
-                                        rookets.transform.position = other.transform.position;
+                                        GameObject rockets = Instantiate(_levelManager.SearchItem(6));
+                                        rockets.transform.position = other.transform.position;
 
                                         break;
                                     case ITEM.PLAN:
@@ -213,10 +213,10 @@ public class Boss_Mini : BaseEnemy
                 {
                     _Animator.SetInteger("Status", 1);
 
-                    DamageLaser dame = other.gameObject.GetComponent<DamageLaser>();
-                    if (dame != null)
+                    DamageLaser damageLaser = other.gameObject.GetComponent<DamageLaser>();
+                    if (damageLaser != null)
                     {
-                        Blood -=dame._damager;
+                        Blood -=damageLaser._damager;
                         if (Blood < 0)
                         {
                             GameObject Effect = ObjectPool.Instance.GetObjectForType("EffectBullet", true);
@@ -248,8 +248,8 @@ public class Boss_Mini : BaseEnemy
                                         break;
                                     case ITEM.LARES:
 
-                                        GameObject lares = Instantiate(_levelManager.SearchItem(1));
-                                        lares.transform.position = other.transform.position;
+                                        GameObject laser = Instantiate(_levelManager.SearchItem(1));
+                                        laser.transform.position = other.transform.position;
 
                                         break;
                                     case ITEM.MANGET:
@@ -260,8 +260,8 @@ public class Boss_Mini : BaseEnemy
                                         break;
                                     case ITEM.ROCKET:
 
-                                        GameObject rookets = Instantiate(_levelManager.SearchItem(6));
-                                        rookets.transform.position = other.transform.position;
+                                        GameObject rockets = Instantiate(_levelManager.SearchItem(6));
+                                        rockets.transform.position = other.transform.position;
 
                                         break;
                                     case ITEM.PLAN:
@@ -317,9 +317,9 @@ public class Boss_Mini : BaseEnemy
         /// Subtracts health with no death check; death is only handled in the trigger handlers. A
         /// negative argument adds health.
         /// </summary>
-        public void setBoold(int boold)
+        public void setBlood(int blood)
         {
-            Blood = Blood - boold;
+            Blood = Blood - blood;
 
         }
 

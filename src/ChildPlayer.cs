@@ -25,7 +25,7 @@ public class ChildPlayer : MonoBehaviour {
 						isEnd = true;
 						// After 2 seconds the effect objects are hidden, while the object keeps
 						// following the player.
-						StartCoroutine(showShield(2f));
+						StartCoroutine(hideEffects(2f));
 					}
 			}else{
 						transform.position = _Player.transform.position;
@@ -51,7 +51,7 @@ public class ChildPlayer : MonoBehaviour {
 		transform.position = new Vector3 (v.x, -10, v.z);
 	}
 
-    IEnumerator showShield(float timer)
+    IEnumerator hideEffects(float timer)
     {
         yield return new WaitForSeconds(timer);
        for(int i = 0;i<_Effect.Length;i++)

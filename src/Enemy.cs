@@ -16,7 +16,7 @@ public class Enemy : BaseEnemy
     public UbhRandomShot _ubhRandomShot;
     public UbhRandomShot[] _ubhRandomShip;
     public UbhLinearShot[] _ubhLinearCar;
-    private float Blood_Defult ;
+    private float Blood_Default ;
   
     /// <summary>
     /// At level 35 (max_level) the speed bonus is the full 6.
@@ -35,10 +35,10 @@ public class Enemy : BaseEnemy
         {
             _levelManager = FindObjectOfType<LevelManager>();
         }
-        _Speed = randomSpeed();
+        _Speed = speedWithLevel();
         // The base health is stored before the level bonus is added, so OnEnable rebuilds from the
         // base instead of stacking bonuses.
-        Blood_Defult = Blood;
+        Blood_Default = Blood;
         // The bonus is truncated to a whole number. Level 10 gives 80*10/35 = 22.86, so 22, for
         // 122 total; level 35 gives 180.
         Blood =Blood +(int)(80f * (UserInfo.level / 35f));
@@ -51,9 +51,9 @@ public class Enemy : BaseEnemy
     {
         // On first activation OnEnable runs before Start, while the base is still 0, so health is
         // left to Start. Later reactivations reset to base plus the current level bonus.
-        if (Blood_Defult > 0)
+        if (Blood_Default > 0)
         {
-            Blood = Blood_Defult + (int)(80f * (UserInfo.level / 35f));
+            Blood = Blood_Default + (int)(80f * (UserInfo.level / 35f));
         }
         UpdateGunWithLevel();
     }
@@ -83,10 +83,10 @@ public class Enemy : BaseEnemy
     }
 
     /// <summary>
-    /// Not random: it adds a level bonus to the inspector speed, with a floor of 1. Speed 1 at
-    /// level 35 gives 1 + 6 = 7. Start runs once per object, so the bonus is not compounded.
+    /// Adds a level bonus to the inspector speed, with a floor of 1. Speed 1 at level 35 gives
+    /// 1 + 6 = 7. Start runs once per object, so the bonus is not compounded.
     /// </summary>
-    float randomSpeed()
+    float speedWithLevel()
     {
 
         float _speed = _Speed +(  max_speed * (UserInfo.level / max_level));
@@ -111,10 +111,10 @@ public class Enemy : BaseEnemy
 
             print("tag " +Blood) ;
 
-            DamageLaser dame = other.gameObject.GetComponent<DamageLaser>();
-            if (dame != null)
+            DamageLaser damageLaser = other.gameObject.GetComponent<DamageLaser>();
+            if (damageLaser != null)
             {
-                Blood -= dame._damager;
+                Blood -= damageLaser._damager;
                 if (Blood < 0)
                 {
                     GameObject Effect = ObjectPool.Instance.GetObjectForType("EffectBullet", true);
@@ -132,27 +132,27 @@ public class Enemy : BaseEnemy
                                 // Random.Range with ints excludes the maximum, giving 1..99. "<
                                 // 20" is 19 of 99 values, about 19%; "< 60" is about 60%. Only
                                 // laser kills roll for these drops; bullet kills always drop.
-                                int _pesent1 = Random.Range(1, 100);
-                                if (_pesent1 < 20)
+                                int percentLife = Random.Range(1, 100);
+                                if (percentLife < 20)
                                 {
                                     GameObject life = Instantiate(_levelManager.SearchItem(2));
                                     life.transform.position = other.transform.position;
                                 }
                                 break;
                             case ITEM.BULLET:
-                                int _pesent2 = Random.Range(1, 100);
-                                if (_pesent2 < 60)
+                                int percentBullet = Random.Range(1, 100);
+                                if (percentBullet < 60)
                                 {
                                     GameObject Gift = Instantiate(_levelManager.SearchItem(3));
                                     Gift.transform.position = other.transform.position;
                                 }
                                 break;
                             case ITEM.LARES:
-                                int _pesent3 = Random.Range(1, 100);
-                                if (_pesent3 < 20)
+                                int percentLaser = Random.Range(1, 100);
+                                if (percentLaser < 20)
                                 {
-                                    GameObject lares = Instantiate(_levelManager.SearchItem(1));
-                                    lares.transform.position = other.transform.position;
+                                    GameObject laser = Instantiate(_levelManager.SearchItem(1));
+                                    laser.transform.position = other.transform.position;
                                 }
                                 break;
                             case ITEM.MANGET:
@@ -160,11 +160,11 @@ public class Enemy : BaseEnemy
                                 magnets.transform.position = other.transform.position;
                                 break;
                             case ITEM.ROCKET:
-                                int _pesent4 = Random.Range(1, 100);
-                                if (_pesent4 < 20)
+                                int percentRocket = Random.Range(1, 100);
+                                if (percentRocket < 20)
                                 {
-                                    GameObject rookets = Instantiate(_levelManager.SearchItem(6));
-                                    rookets.transform.position = other.transform.position;
+                                    GameObject rockets = Instantiate(_levelManager.SearchItem(6));
+                                    rockets.transform.position = other.transform.position;
                                 }
                                 break;
                             case ITEM.PLAN:
@@ -199,10 +199,10 @@ public class Enemy : BaseEnemy
             {
                 _Animator.SetInteger("Status", 1);
             }
-            BulletPlayer dame = other.gameObject.GetComponent<BulletPlayer>();
-            if (dame != null)
+            BulletPlayer bullet = other.gameObject.GetComponent<BulletPlayer>();
+            if (bullet != null)
             {
-                Blood =Blood- dame.getDamage();
+                Blood =Blood- bullet.getDamage();
                 if (Blood < 0)
                 {
                     GameObject Effect = ObjectPool.Instance.GetObjectForType("EffectBullet", true); 
@@ -227,8 +227,8 @@ public class Enemy : BaseEnemy
                                 break;
                             case ITEM.LARES:
 
-                                GameObject lares = Instantiate(_levelManager.SearchItem(1));
-                                lares.transform.position = other.transform.position;
+                                GameObject laser = Instantiate(_levelManager.SearchItem(1));
+                                laser.transform.position = other.transform.position;
                                 break;
                             case ITEM.MANGET:
 
@@ -237,8 +237,8 @@ public class Enemy : BaseEnemy
                                 break;
                             case ITEM.ROCKET:
 
-                                GameObject rookets = Instantiate(_levelManager.SearchItem(6));
-                                rookets.transform.position = other.transform.position;
+                                GameObject rockets = Instantiate(_levelManager.SearchItem(6));
+                                rockets.transform.position = other.transform.position;
 
                                 break;
                             case ITEM.PLAN:

@@ -24,7 +24,7 @@ public class Enemy_Line : BaseEnemy {
 	/// Values of index checked by checkItem; an enemy whose index is in this list counts as an item
 	/// carrier.
 	/// </summary>
-	int[] ValueRadomItem = {3,4,7,8,9};
+	int[] ValueRandomItem = {3,4,7,8,9};
 	float _Speed = 3.0f ;
 	float max_speed = 6;
 	float max_level = 30;
@@ -42,7 +42,7 @@ public class Enemy_Line : BaseEnemy {
 		
 		// Speed scales linearly with level: at level 15 it is 6 * 15 / 30 = 3; at level 30 it
 		// reaches max_speed, and above 30 it keeps growing past it.
-		_Speed = randomSpeed();
+		_Speed = speedWithLevel();
 		_autoVehicle2D = GetComponent<AutonomousVehicle2D>();
 		_autoVehicle2D.setSpeed(_Speed);
 
@@ -72,16 +72,16 @@ public class Enemy_Line : BaseEnemy {
 	/// <summary>
 	/// Returns max_speed scaled by level / max_level.
 	/// </summary>
-	float randomSpeed()
+	float speedWithLevel()
 	{
 		float count =  max_speed* ((float)UserInfo.level/max_level);
 		return count;
 	}
 	
 	bool checkItem(){
-		for (int i = 0; i < ValueRadomItem.Length; i++)
+		for (int i = 0; i < ValueRandomItem.Length; i++)
 		{
-			if(ValueRadomItem[i] == index)
+			if(ValueRandomItem[i] == index)
 				return true;
 		}
 		return false;
@@ -114,54 +114,54 @@ public class Enemy_Line : BaseEnemy {
 							switch (_TypeItem)
 							{
 								case ITEM.COINT:
-									GameObject _item = Instantiate(_levelManager.SearchItem(0));
-									_item.transform.position = other.transform.position;
+									GameObject coins = Instantiate(_levelManager.SearchItem(0));
+									coins.transform.position = other.transform.position;
 									break;
 								case ITEM.LIFES:
 									// Random.Range with ints excludes the upper bound, so the roll
 									// is 1..99 and "< 20" means 19 in 99 chances.
-									int count = Random.Range(1, 100);
-									if (count < 20)
+									int percentLife = Random.Range(1, 100);
+									if (percentLife < 20)
 									{
-										GameObject _items = Instantiate(_levelManager.SearchItem(2));
-										_items.transform.position = other.transform.position;
+										GameObject life = Instantiate(_levelManager.SearchItem(2));
+										life.transform.position = other.transform.position;
 									}
 									break;
 								case ITEM.BULLET:
-									int count_bullet = Random.Range(1, 100);
-									if (count_bullet < 60)
+									int percentBullet = Random.Range(1, 100);
+									if (percentBullet < 60)
 									{
-										GameObject _items = Instantiate(_levelManager.SearchItem(3));
-										_items.transform.position = other.transform.position;
+										GameObject Gift = Instantiate(_levelManager.SearchItem(3));
+										Gift.transform.position = other.transform.position;
 									}
 									break;
 								case ITEM.LARES:
-									int count_lares = Random.Range(1, 100);
-									if (count_lares < 20)
+									int percentLaser = Random.Range(1, 100);
+									if (percentLaser < 20)
 									{
-										GameObject _items = Instantiate(_levelManager.SearchItem(1));
-										_items.transform.position = other.transform.position;
+										GameObject laser = Instantiate(_levelManager.SearchItem(1));
+										laser.transform.position = other.transform.position;
 									}
 									break;
 								case ITEM.MANGET:
-									GameObject _itemm = Instantiate(_levelManager.SearchItem(4));
-									_itemm.transform.position = other.transform.position;
+									GameObject magnets = Instantiate(_levelManager.SearchItem(4));
+									magnets.transform.position = other.transform.position;
 									break;
 								case ITEM.ROCKET:
-									int countt = Random.Range(1, 100);
-									if (countt < 30)
+									int percentRocket = Random.Range(1, 100);
+									if (percentRocket < 30)
 									{
-										GameObject _items = Instantiate(_levelManager.SearchItem(6));
-										_items.transform.position = other.transform.position;
+										GameObject rockets = Instantiate(_levelManager.SearchItem(6));
+										rockets.transform.position = other.transform.position;
 									}
 									break;
 								case ITEM.PLAN:
-									GameObject _itemmm = Instantiate(_levelManager.SearchItem(5));
-									_itemmm.transform.position = other.transform.position;
+									GameObject plane = Instantiate(_levelManager.SearchItem(5));
+									plane.transform.position = other.transform.position;
 									break;
 								case ITEM.SHIELD:
-									GameObject _itemmmm = Instantiate(_levelManager.SearchItem(7));
-									_itemmmm.transform.position = other.transform.position;
+									GameObject shield = Instantiate(_levelManager.SearchItem(7));
+									shield.transform.position = other.transform.position;
 									break;
 							}
 						}
@@ -196,10 +196,10 @@ public class Enemy_Line : BaseEnemy {
 			if (other.tag == "Laser")
 			{
 				_Animator.SetInteger("Status", 1);
-				DamageLaser bullet = other.gameObject.GetComponent<DamageLaser>();
-				if (bullet != null)
+				DamageLaser damageLaser = other.gameObject.GetComponent<DamageLaser>();
+				if (damageLaser != null)
 				{
-					Blood -= bullet._damager;
+					Blood -= damageLaser._damager;
 					if (Blood < 0)
 					{
 						GameObject _pool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType("EffectBullet", true);
@@ -209,36 +209,36 @@ public class Enemy_Line : BaseEnemy {
 							switch (_TypeItem)
 							{
 								case ITEM.COINT:
-									GameObject _item = Instantiate(_levelManager.SearchItem(0));
-									_item.transform.position = other.transform.position;
+									GameObject coins = Instantiate(_levelManager.SearchItem(0));
+									coins.transform.position = other.transform.position;
 									break;
 								case ITEM.LIFES:
-									GameObject _items = Instantiate(_levelManager.SearchItem(2));
-									_items.transform.position = other.transform.position;
+									GameObject life = Instantiate(_levelManager.SearchItem(2));
+									life.transform.position = other.transform.position;
 									break;
 								case ITEM.BULLET:
-									GameObject _itemss = Instantiate(_levelManager.SearchItem(3));
-									_itemss.transform.position = other.transform.position;
+									GameObject Gift = Instantiate(_levelManager.SearchItem(3));
+									Gift.transform.position = other.transform.position;
 									break;
 								case ITEM.LARES:
-									GameObject _itemsss = Instantiate(_levelManager.SearchItem(1));
-									_itemsss.transform.position = other.transform.position;
+									GameObject laser = Instantiate(_levelManager.SearchItem(1));
+									laser.transform.position = other.transform.position;
 									break;
 								case ITEM.MANGET:
-									GameObject _itemm = Instantiate(_levelManager.SearchItem(4));
-									_itemm.transform.position = other.transform.position;
+									GameObject magnets = Instantiate(_levelManager.SearchItem(4));
+									magnets.transform.position = other.transform.position;
 									break;
 								case ITEM.ROCKET:
-									GameObject _itemmm = Instantiate(_levelManager.SearchItem(6));
-									_itemmm.transform.position = other.transform.position;
+									GameObject rockets = Instantiate(_levelManager.SearchItem(6));
+									rockets.transform.position = other.transform.position;
 									break;
 								case ITEM.PLAN:
-									GameObject _itemmmm = Instantiate(_levelManager.SearchItem(5));
-									_itemmmm.transform.position = other.transform.position;
+									GameObject plane = Instantiate(_levelManager.SearchItem(5));
+									plane.transform.position = other.transform.position;
 									break;
 								case ITEM.SHIELD:
-									GameObject _itemmmmm = Instantiate(_levelManager.SearchItem(7));
-									_itemmmmm.transform.position = other.transform.position;
+									GameObject shield = Instantiate(_levelManager.SearchItem(7));
+									shield.transform.position = other.transform.position;
 									break;
 							}
 						}

@@ -12,7 +12,7 @@ public class LaserNewScript : MonoBehaviour {
     public GameObject _end;
 
 	private SpriteRenderer _renderStart;
-	private SpriteRenderer _renderMidle;
+	private SpriteRenderer _renderMiddle;
 	private SpriteRenderer _renderEnd;
     public LayerMask layerm;
 	private float maxLaserSize = 40;
@@ -29,18 +29,18 @@ public class LaserNewScript : MonoBehaviour {
     {
         // Measured before any scaling, so it is the height of one unscaled middle segment.
         yChildHeight = _midle.GetComponent<Renderer>().bounds.size.y;
-		_renderMidle = _midle.GetComponent<SpriteRenderer>();
+		_renderMiddle = _midle.GetComponent<SpriteRenderer>();
 		_renderEnd = _end.GetComponent<SpriteRenderer> ();
 		_renderStart = _start.GetComponent<SpriteRenderer> ();
 		// update_laser is used 1-based; it must be at least 1 or index -1 throws. Levels at or
 		// past the array length use the last sprite.
 		if (UserInfo.update_laser < _SpStart.Length) {
 			_renderStart.sprite = _SpStart[UserInfo.update_laser-1];
-			_renderMidle.sprite = _SpMidle[UserInfo.update_laser-1];
+			_renderMiddle.sprite = _SpMidle[UserInfo.update_laser-1];
 			_renderEnd.sprite = _SpEnd[UserInfo.update_laser-1];
 		} else {
 			_renderStart.sprite = _SpStart[_SpStart.Length-1];
-			_renderMidle.sprite = _SpMidle[_SpStart.Length-1];
+			_renderMiddle.sprite = _SpMidle[_SpStart.Length-1];
 			_renderEnd.sprite = _SpEnd[_SpStart.Length-1];
 		}
     }
@@ -50,7 +50,7 @@ public class LaserNewScript : MonoBehaviour {
         // A random alpha each frame gives the beam a flicker.
         float alpha = Random.Range(0.8f, 1.0f);
 		_renderStart.color = new Color(1f,1f,1f,alpha);
-		_renderMidle.color = new Color(1f,1f,1f,alpha);
+		_renderMiddle.color = new Color(1f,1f,1f,alpha);
 		_renderEnd.color = new Color(1f,1f,1f,alpha);
         float fLaserSize = maxLaserSize;
         Vector2 vDir;

@@ -335,7 +335,7 @@ public class LevelManager : MonoBehaviour
                 BossMulti _objBossMulti = _boss[i].GetComponent<BossMulti>();
                 if(_objBossMulti != null)
                 {
-                    _objBossMulti.setBoold(100 + 10 * UserInfo.level);
+                    _objBossMulti.setBlood(100 + 10 * UserInfo.level);
                 }
             }
         }

@@ -140,7 +140,7 @@ public class ManagerGame : UbhMonoBehaviour
     public  void showHome()
     {
         Time.timeScale = 1;
-        StartCoroutine(changScene(0));
+        StartCoroutine(changeScene(0));
     }
 
     public  void ReplyTo()
@@ -148,7 +148,7 @@ public class ManagerGame : UbhMonoBehaviour
         Time.timeScale = 1;
         // Replay resets lives to 5 before reloading scene 2.
         UserInfo.lifes = 5;
-        StartCoroutine(changScene(2));
+        StartCoroutine(changeScene(2));
     }
     public void shareToFacebook(bool isCoint= false) {
         if (FaceManager.getInstance() != null)
@@ -162,13 +162,13 @@ public class ManagerGame : UbhMonoBehaviour
 
     public  void NextTo()
     {
-        StartCoroutine(changScene(1));
+        StartCoroutine(changeScene(1));
     }
 
     /// <summary>
     /// Shows the waiting panel and yields once per frame until the scene has finished loading.
     /// </summary>
-    IEnumerator changScene(int scene)
+    IEnumerator changeScene(int scene)
     {
         if (_Waiting != null)
             _Waiting.SetActive(true);

@@ -52,8 +52,8 @@ public class PlayerControll : UbhMonoBehaviour
 
 	public float _BloodMax;
     public float _Blood = 50f;
-	private Vector3 _star ;
-    private Vector3 _finsih;
+	private Vector3 _start ;
+    private Vector3 _finish;
 
 	[SerializeField] private Button btn_Danger;
 	[SerializeField] private AudioSource _AudioShoot;
@@ -75,10 +75,10 @@ public class PlayerControll : UbhMonoBehaviour
 		_Blood = 50 + 50 * UserInfo.update_lifes/5;
 		_BloodMax = _Blood;
 		// Spawn point below the screen at y -12; the ship flies up to y -3 before play starts.
-		_star = new Vector3(this.transform.position.x,-12,this.transform.position.z);
-		_finsih = new Vector3(this.transform.position.x,-3,this.transform.position.z);
+		_start = new Vector3(this.transform.position.x,-12,this.transform.position.z);
+		_finish = new Vector3(this.transform.position.x,-3,this.transform.position.z);
 		ManagerGame._state = ManagerGame.STATE.WAITING;
-		this.transform.position = _star;
+		this.transform.position = _start;
 		for(int i = 0;i<_Effect.Length;i++)
 		{
 			_Effect[i].SetActive(false);
@@ -94,7 +94,7 @@ public class PlayerControll : UbhMonoBehaviour
 			SoundManager.getInstance().PlaySound(6);
 		}
 		// Firing only starts after this 10 second delay.
-		StartCoroutine(CheckPlayer(10f));
+		StartCoroutine(StartLineShot(10f));
 		if(_BooldProgress != null)
 		{
 			_BooldProgress.Value = 100;
@@ -119,11 +119,11 @@ public class PlayerControll : UbhMonoBehaviour
 	void Update()
 	{	if(ManagerGame._state != ManagerGame.STATE.PAUSE)
 		{
-				// While entering, input is ignored and the ship moves up to _finsih.
+				// While entering, input is ignored and the ship moves up to _finish.
 				if(ManagerGame._state == ManagerGame.STATE.WAITING || ManagerGame._state == ManagerGame.STATE.RESET)
 				{
-					 transform.position = Vector3.MoveTowards(transform.position, _finsih, Time.deltaTime*_Speed);
-					if(Vector3.Distance(transform.position,_finsih) <= 0.3f)
+					 transform.position = Vector3.MoveTowards(transform.position, _finish, Time.deltaTime*_Speed);
+					if(Vector3.Distance(transform.position,_finish) <= 0.3f)
 					{
 						// Only the first entry starts the level; a respawn (RESET) must not
 						// restart it.
@@ -133,7 +133,7 @@ public class PlayerControll : UbhMonoBehaviour
 						}
 						ManagerGame._state = ManagerGame.STATE.PLAYING;
 						// The shield given at spawn drops 5 seconds after reaching position.
-						StartCoroutine(TimerShowShield(0, 5f));
+						StartCoroutine(TimerHideEffect(0, 5f));
 					}
 				}else if(ManagerGame._state == ManagerGame.STATE.PLAYING)
 				{
@@ -172,8 +172,8 @@ public class PlayerControll : UbhMonoBehaviour
 					_BooldProgress.Value =(_Blood/_BloodMax)*100;
 	            	if( _Blood <=0)
 	            	{
-	            		GameObject _Effect = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType("EffectBullet", true);
-                		_Effect.transform.position =  other.transform.position ;
+	            		GameObject _EffectBullet = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType("EffectBullet", true);
+                		_EffectBullet.transform.position =  other.transform.position ;
 		            		// Game over only when no lives remain; otherwise a life is spent in
 		            		// resetPlayer.
 		            		if(UserInfo.lifes < 1)
@@ -201,8 +201,8 @@ public class PlayerControll : UbhMonoBehaviour
             Destroy(other.gameObject);
         }else if(other.tag == NAME_ENEMY &&!_shootLarse.activeInHierarchy && !_Effect[0].activeInHierarchy)
 		{
-			 GameObject _Effect = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType("EffectBullet", true);
-                _Effect.transform.position =  transform.position ;
+			 GameObject _EffectPlayer = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType("EffectBullet", true);
+                _EffectPlayer.transform.position =  transform.position ;
 
 				if(UserInfo.lifes < 1)
 				{
@@ -237,11 +237,11 @@ public class PlayerControll : UbhMonoBehaviour
 			_Effect[0].SetActive(true);
 			// Integer math: update_Shield 1 gives 12 + 12/10 = 13 seconds.
 			float timer = 12+12*UserInfo.update_Shield/10;
-			StartCoroutine(TimerShowShield(0,timer));
+			StartCoroutine(TimerHideEffect(0,timer));
                 break;
             case Item.ITEM_TYPE.MANGET:
 			_Effect[1].SetActive(true);
-			StartCoroutine(TimerShowShield(1, 10f));
+			StartCoroutine(TimerHideEffect(1, 10f));
                 break;
             case Item.ITEM_TYPE.LASER:
 			  if (_shootLarse != null && !_shootLarse.activeInHierarchy)
@@ -323,10 +323,10 @@ public class PlayerControll : UbhMonoBehaviour
                             _ChildPlanA.setChildPlan();
                         }
 
-                        ChildPlan _ChildPlab  = _childPlan2.GetComponent<ChildPlan>();
-                        if(_ChildPlab != null)
+                        ChildPlan _ChildPlanB  = _childPlan2.GetComponent<ChildPlan>();
+                        if(_ChildPlanB != null)
                         {
-                            _ChildPlab.setChildPlan();
+                            _ChildPlanB.setChildPlan();
                         }
                     }
                 break;
@@ -422,7 +422,7 @@ public class PlayerControll : UbhMonoBehaviour
 		_danger = 0;
 		_BooldProgress.Value =100;
 		ManagerGame._state = ManagerGame.STATE.RESET;
-		this.transform.position = _star;
+		this.transform.position = _start;
 		UserInfo.lifes--;
 		for(int i = 0;i<_Effect.Length;i++)
 		{
@@ -437,7 +437,7 @@ public class PlayerControll : UbhMonoBehaviour
         _shootLarse.SetActive(false);
 		_shotRootLine.SetActive(true);
         _shootLarse.SetActive(false);
-		StartCoroutine(CheckPlayer(10f));
+		StartCoroutine(StartLineShot(10f));
 		if (SoundManager.getInstance() != null && SoundManager.getInstance().isSound() == 0)
 		{
 			SoundManager.getInstance().PlaySound(6);
@@ -459,7 +459,7 @@ public class PlayerControll : UbhMonoBehaviour
 	/// <summary>
 	/// After the delay it restarts the line shot at one way.
 	/// </summary>
-	IEnumerator CheckPlayer(float timer)
+	IEnumerator StartLineShot(float timer)
     {
         yield return new WaitForSeconds(timer);
          _shotLine.SetActive(true);
@@ -498,7 +498,7 @@ public class PlayerControll : UbhMonoBehaviour
 	/// <summary>
 	/// Hides effect index after timer; a later pickup does not cancel an earlier timer.
 	/// </summary>
-	IEnumerator TimerShowShield(int index,float timer)
+	IEnumerator TimerHideEffect(int index,float timer)
     {
         yield return new WaitForSeconds(timer);
        _Effect[index].SetActive(false);

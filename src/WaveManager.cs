@@ -63,11 +63,11 @@ public class WaveManager : MonoBehaviour {
 		if (_BossMulti != null)
 		{
 			// The int Range excludes the upper bound; at level 10 boss health is 150..249.
-			_BossMulti.setBoold(Random.Range(100 + 10 * UserInfo.level / 2, 150 + 10 * UserInfo.level));
+			_BossMulti.setBlood(Random.Range(100 + 10 * UserInfo.level / 2, 150 + 10 * UserInfo.level));
 		}
 		if (_BossMini != null)
 		{
-			_BossMini.setBoold(Random.Range(50 + 5 * UserInfo.level / 2, 80 + 5 * UserInfo.level));
+			_BossMini.setBlood(Random.Range(50 + 5 * UserInfo.level / 2, 80 + 5 * UserInfo.level));
 		}
     }
 }

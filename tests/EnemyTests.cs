@@ -116,7 +116,7 @@ public class EnemyTests : GameTest
         Run(Frame);
         Assert.Equal(1200f, Get<float>(boss, "Blood"));
         Assert.Equal(4.0f, boss._ubhLinearShot[0]._BetweenDelay, 4);
-        boss.setBoold(1195);
+        boss.setBlood(1195);
         Assert.Equal(1, Shoot(boss, 5, "OnTriggerStay2D"));
         Assert.False(wave.activeSelf);
         Assert.Equal(4, Drops().Length);
