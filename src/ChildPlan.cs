@@ -38,7 +38,7 @@ public class ChildPlan : MonoBehaviour {
         }else if(other.tag == "Item")
         {
             Item _Item = other.gameObject.GetComponent<Item>();
-	        if (_Item != null && _Item != null)
+	        if (_Item != null)
 	        {
                 switch (_Item._Type)
 	            {

@@ -311,8 +311,7 @@ public class Enemy : BaseEnemy
                     float data_max =  8 - UserInfo.level * .1f;
                     // Float Random.Range includes both ends. Each linear gun gets its own delay,
                     // so the guns on one enemy do not fire in step.
-                    float ramdon_time = Random.Range(data_min, data_max);
-                    _ubhLinearCar[i]._BetweenDelay = ramdon_time;
+                    _ubhLinearCar[i]._BetweenDelay = Random.Range(data_min, data_max);
                 }
             }
         }

@@ -74,8 +74,7 @@ public class Enemy_Line : BaseEnemy {
 	/// </summary>
 	float speedWithLevel()
 	{
-		float count =  max_speed* ((float)UserInfo.level/max_level);
-		return count;
+		return max_speed* (UserInfo.level/max_level);
 	}
 	
 	bool checkItem(){
@@ -257,8 +256,8 @@ public class Enemy_Line : BaseEnemy {
 	{
 		if (_ubhRandomShot != null)
 		{
-			float delayMin = 4 - (float)UserInfo.level * 0.1f;
-			float delayMax = 8 - (float)UserInfo.level * 0.1f;
+			float delayMin = 4 - UserInfo.level * 0.1f;
+			float delayMax = 8 - UserInfo.level * 0.1f;
 
 			_ubhRandomShot._RandomDelayMin = delayMin;
 			_ubhRandomShot._RandomDelayMax = delayMax;
@@ -269,8 +268,8 @@ public class Enemy_Line : BaseEnemy {
 			{
 				if (_ubhRandomShip[j] != null)
 				{
-					float delayMin = 4 - (float)UserInfo.level * 0.1f;
-			        float delayMax = 8 - (float)UserInfo.level * 0.1f;
+					float delayMin = 4 - UserInfo.level * 0.1f;
+			        float delayMax = 8 - UserInfo.level * 0.1f;
 
 			        _ubhRandomShip[j]._RandomDelayMin = delayMin;
 			        _ubhRandomShip[j]._RandomDelayMax = delayMax;
@@ -283,14 +282,12 @@ public class Enemy_Line : BaseEnemy {
 			{
 				if (_ubhLinearCar[j] != null)
 				{
-					float delayMin = 4 - (float)UserInfo.level * 0.1f;
-			        float delayMax = 8 - (float)UserInfo.level * 0.1f;
+					float delayMin = 4 - UserInfo.level * 0.1f;
+			        float delayMax = 8 - UserInfo.level * 0.1f;
 
 					// Each linear gun gets its own fixed delay, picked once between the
 					// level-scaled bounds.
-					float timer =  Random.Range(delayMin, delayMax);
-
-			        _ubhLinearCar[j]._BetweenDelay = timer;
+			        _ubhLinearCar[j]._BetweenDelay = Random.Range(delayMin, delayMax);
 				}
 			}
 		}

@@ -123,8 +123,7 @@ public class LevelManager : MonoBehaviour
                     // at position 1, so the boss list needs at least two entries.
                     if(UserInfo.level % 5 == 0)
                     {
-                        int _index = (int)(0);
-                        string _data = _List_Boss[_index];
+                        string _data = _List_Boss[0];
 
                         GameObject _objPool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType(_data, true);
 
@@ -135,8 +134,7 @@ public class LevelManager : MonoBehaviour
                             _objPool.transform.parent = gameObject.transform;
                         }
                     }else{
-                        int _index = (int)(1);
-                        string _data = _List_Boss[_index];
+                        string _data = _List_Boss[1];
 
                         GameObject _objPool = SingletonBehaviour<ObjectPool>.Instance.GetObjectForType(_data, true);
 
@@ -158,7 +156,7 @@ public class LevelManager : MonoBehaviour
                 {
                     isCheck = false;
                 }
-                _ProgressLevel.Value = ((float)currentIndex / (float)_List_numberLevel[UserInfo.level - 1]) * 100;
+                _ProgressLevel.Value = ((float)currentIndex / _List_numberLevel[UserInfo.level - 1]) * 100;
 
                 yield return new WaitForSeconds(currentTimer);
             }
@@ -258,7 +256,7 @@ public class LevelManager : MonoBehaviour
                     {
                         myLevel.LevelConfig _level = new myLevel.LevelConfig();
                         _level.level = (int)jsonTypes[i].Obj.GetNumber("level");
-                        _level.timer = float.Parse(jsonTypes[i].Obj.GetString("timer").ToString().Trim(), System.Globalization.CultureInfo.InvariantCulture);
+                        _level.timer = float.Parse(jsonTypes[i].Obj.GetString("timer").Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         _listLevel.Add(_level);
                     }
                     return _listLevel;
@@ -271,9 +269,8 @@ public class LevelManager : MonoBehaviour
     float timerWaveWithLevel()
     {
         UserInfo.level = 3;
-        // The division is done in ints before the cast, so it is 0 below MaxLevel, which gives
-        // maxTimer + 1.
-        float _timer = maxTimer - ((float)maxTimer*((float)(UserInfo.level / UtilsGame.MaxLevel)))+1;
+        // The division is done in ints, so it is 0 below MaxLevel, which gives maxTimer + 1.
+        float _timer = maxTimer - (maxTimer*(UserInfo.level / UtilsGame.MaxLevel))+1;
         if(_timer < 1 )
         {
             _timer = 1;

@@ -89,9 +89,8 @@ public class ManagerGame : UbhMonoBehaviour
         {
             SoundManager.getInstance().PlaySound(0);
 
-            int s = MusicManager.Instance.isMusic();
             // A value of 1 means music is on; turning it off shows the off marker.
-            if (s == 1)
+            if (MusicManager.Instance.isMusic() == 1)
             {
                 MusicManager.Instance.setMusic(0);
                 off.SetActive(true);
@@ -106,9 +105,7 @@ public class ManagerGame : UbhMonoBehaviour
 
     public  void Sound(GameObject off)
     {
-        int s = SoundManager.getInstance().isSound();
-
-        if (s == 1)
+        if (SoundManager.getInstance().isSound() == 1)
         {
             // Sound is played after it has been switched off, and the off marker's visibility here
             // is the reverse of the one in Music.
@@ -172,12 +169,10 @@ public class ManagerGame : UbhMonoBehaviour
     {
         if (_Waiting != null)
             _Waiting.SetActive(true);
-        float timerTest = 100;
         AsyncOperation async = Application.LoadLevelAsync(scene);
 
         while (!async.isDone)
         {
-            timerTest -= Time.deltaTime;
             yield return null;
         }
     }

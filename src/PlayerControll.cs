@@ -436,7 +436,6 @@ public class PlayerControll : UbhMonoBehaviour
         _shotRocket2.SetActive(false);
         _shootLarse.SetActive(false);
 		_shotRootLine.SetActive(true);
-        _shootLarse.SetActive(false);
 		StartCoroutine(StartLineShot(10f));
 		if (SoundManager.getInstance() != null && SoundManager.getInstance().isSound() == 0)
 		{

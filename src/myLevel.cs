@@ -34,7 +34,7 @@ public class myLevel  {
             List<string> _List = new List<string>();
             for(int i =0; i< _listString.Length; i++)
             {
-                _List.Add(_listString[i].ToString().Trim());
+                _List.Add(_listString[i].Trim());
             }
             return _List;
         }
@@ -50,7 +50,7 @@ public class myLevel  {
             {
                 // int.Parse throws on any entry that is not a number, for example one left over
                 // from a trailing comma.
-                _List.Add(int.Parse(_listString[i].ToString().Trim()));
+                _List.Add(int.Parse(_listString[i].Trim()));
             }
             return _List;
         }
