@@ -3,22 +3,21 @@ using UnityEngine;
 /// <summary>
 /// Plays the game's sound effects; isSound() 0 means sound is on.
 /// </summary>
-public class SoundManager : MonoBehaviour
+public class SoundManager : SingletonBehaviour<SoundManager>
 {
     public AudioClip[] _AudioClips;
 
-    private static SoundManager _instance;
     private AudioSource _AudioSource;
     private int _sound = 0;
 
     public static SoundManager getInstance()
     {
-        return _instance;
+        return Instance;
     }
 
-    void Awake()
+    protected override void Awake()
     {
-        _instance = this;
+        base.Awake();
         _AudioSource = GetComponent<AudioSource>();
     }
 
